@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[ExecuteInEditMode]
+public class ScreenResizer : MonoBehaviour 
+{
+	public static ScreenResizer instance = null;
+	CanvasScaler scaler;
+	public static float screenFactor;
+	public float baseDim = 500f;
+	bool startResizer = true;
+
+	void Awake()
+	{
+		instance = this;
+		scaler = GetComponent<CanvasScaler>();
+		if (scaler)
+			scaler.scaleFactor = Screen.height / (float)baseDim;
+
+		// Inverse factor turning pixel drags into UI units; Scroll relies on it.
+		screenFactor = baseDim / (float)Screen.height;
+	}
+
+	void Update()
+	{
+		if (scaler)
+			scaler.scaleFactor = Screen.height / (float)baseDim;
+		
+		if (Application.isEditor || startResizer)
+		{
+			startResizer = false;
+			if (scaler)
+				scaler.scaleFactor = Screen.height / (float)baseDim;
+		}
+	}
+}
