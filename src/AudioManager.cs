@@ -70,12 +70,14 @@ public class AudioManager : MonoBehaviour
         set
         {
             highQuality = value;
+            PlayerPrefs.SetInt("HighQuality", value ? 1 : 0);
         }
     }
 
     void Awake()
     {
         instance = this;
+        highQuality = PlayerPrefs.GetInt("HighQuality", 1) == 1;
     }
 
     void SetSnapshots()

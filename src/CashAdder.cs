@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Utility;
+using static Utility;
 
 /// <summary>
 /// Floating "+N" or "-N" label that animates whenever CashManager reports a change matching its

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Utility;
+using static Utility;
 /// <summary>
 /// Holds the persisted cash balance and a displayed value that counts toward it.
 /// </summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Utility;
+using static Utility;
 
 /// <summary>
 /// Moves the weave under one pin, pulses all four pins, then moves the weave back.
