@@ -223,9 +223,8 @@ public static class Host
 			screen.AppendLine("board:");
 			IList rows = (IList)typeof(WeaveManager).GetField("sequence", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(WeaveManager.instance);
 			foreach (WeaveManager.Node[] row in rows)
-				if (row[0].sphereInstance.position.y < 16f)
-					screen.AppendLine(string.Format(invariant, "  y {0,6:0.00}: ", row[0].sphereInstance.position.y)
-						+ string.Join(" ", row.Select(n => n.color + (!n.bended ? "|" : n.segmentInstance.rotation.z < 0 ? "/" : "\\"))));
+				screen.AppendLine(string.Format(invariant, "  y {0,6:0.00}: ", row[0].sphereInstance.position.y)
+					+ string.Join(" ", row.Select(n => n.color + (!n.bended ? "|" : n.segmentInstance.rotation.z < 0 ? "/" : "\\"))));
 		}
 		return screen.ToString();
 	}

@@ -27,7 +27,7 @@ public sealed class Game : IDisposable
 	/// <summary>
 	/// Static fields go back to their first values, as in a new process.
 	/// </summary>
-	public Game(string folder = null)
+	public Game(string folder = null, int seed = 7)
 	{
 		IEnumerable<FieldInfo> statics = new[] { typeof(GameManager).Assembly, typeof(Player).Assembly }
 			.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters)
@@ -37,7 +37,7 @@ public sealed class Game : IDisposable
 			initial = statics.ToDictionary(f => f, f => f.GetValue(null));
 		foreach (KeyValuePair<FieldInfo, object> field in initial)
 			field.Key.SetValue(null, field.Value);
-		UnityEngine.Random.InitState(7);
+		UnityEngine.Random.InitState(seed);
 		this.folder = folder ?? Directory.CreateTempSubdirectory("game").FullName;
 		Console.SetOut(output);
 		Host.Launch(this.folder);
