@@ -46,6 +46,31 @@ public class RuleTests
 		}
 	}
 
+	/// <summary>
+	/// The height of the lowest row with a bend, read off the screen.
+	/// </summary>
+	static float LowestBendHeight()
+	{
+		string row = Host.Show().Split('\n').First(l => l.StartsWith("  y") && (l.Contains('/') || l.Contains('\\')));
+		return float.Parse(row.Substring(3, row.IndexOf(':') - 3), System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	[Fact]
+	public void AWiderBendEndsTheRoundHigher()
+	{
+		foreach (bool widen in new[] { false, true })
+			using (Game game = new Game())
+			{
+				// The first knot crosses gap 1; a swap at gap 2 moves one of its strands a column away.
+				game.NewRound();
+				Assert.Equal(1, game.LowestKnot());
+				game.Tap(widen ? 2 : 3);
+				Assert.True(game.WaitFor(() => !GameManager.inGame));
+				float line = widen ? 1.708049f : 1.283f;
+				Assert.InRange(LowestBendHeight(), line - 0.1f, line);
+			}
+	}
+
 	[Fact]
 	public void BottomRowsAreRecycledAndTheirUntiedKnotsCountedAndPaid()
 	{
