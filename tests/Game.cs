@@ -119,6 +119,23 @@ public sealed class Game : IDisposable
 		Assert.True(WaitFor(() => !GameManager.inGame && (Menu == "Score" || Menu == "AdHelp")));
 	}
 
+	/// <summary>
+	/// A new install's data folder holding only the cloud save of a launch that bought theme 1.
+	/// </summary>
+	public static string InstallWithCloudSave()
+	{
+		string cloud;
+		using (Game game = new Game())
+		{
+			game.Do("wait 1", "GameManager.userTest true", "key P", "press 1");
+			cloud = Path.Combine(game.folder, "cloud", "profile");
+		}
+		string folder = Directory.CreateTempSubdirectory("game").FullName;
+		Directory.CreateDirectory(Path.Combine(folder, "cloud"));
+		File.Copy(cloud, Path.Combine(folder, "cloud", "profile"));
+		return folder;
+	}
+
 	public void Dispose()
 	{
 		if (!Player.hasQuit)

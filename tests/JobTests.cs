@@ -249,16 +249,8 @@ public class JobTests
 	[Fact]
 	public void TheCloudProfileIsSavedAndMergedIntoANewInstall()
 	{
-		string cloud;
-		using (Game game = new Game())
-		{
-			game.Do("wait 1", "GameManager.userTest true", "key P", "press 1");
-			cloud = Path.Combine(game.folder, "cloud", "profile");
-			Assert.Contains("\"THEME 1\":true", File.ReadAllText(cloud));
-		}
-		string fresh = Directory.CreateTempSubdirectory("game").FullName;
-		Directory.CreateDirectory(Path.Combine(fresh, "cloud"));
-		File.Copy(cloud, Path.Combine(fresh, "cloud", "profile"));
+		string fresh = Game.InstallWithCloudSave();
+		Assert.Contains("\"THEME 1\":true", File.ReadAllText(Path.Combine(fresh, "cloud", "profile")));
 		using (Game game = new Game(fresh))
 		{
 			game.Do("wait 1");

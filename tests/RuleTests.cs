@@ -166,15 +166,7 @@ public class RuleTests
 	[Fact]
 	public void AnOlderCloudCopyLeavesTheStatsButItsUnlocksMerge()
 	{
-		string cloud;
-		using (Game game = new Game())
-		{
-			game.Do("wait 1", "GameManager.userTest true", "key P", "key P", "press 1");
-			cloud = Path.Combine(game.folder, "cloud", "profile");
-		}
-		string folder = Directory.CreateTempSubdirectory("game").FullName;
-		Directory.CreateDirectory(Path.Combine(folder, "cloud"));
-		File.Copy(cloud, Path.Combine(folder, "cloud", "profile"));
+		string folder = Game.InstallWithCloudSave();
 		File.WriteAllText(Path.Combine(folder, "PlayerPrefs.json"), "{\"AppUsageSeconds\":\"float:1000\",\"CashValue\":\"int:42\"}");
 		using (Game game = new Game(folder))
 		{
