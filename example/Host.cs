@@ -144,7 +144,7 @@ public static class Host
 		string member = words[0].Substring(dot + 1);
 		string[] args = words.Skip(1).ToArray();
 		BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
-		foreach (Component c in target.GetComponentsOfObject())
+		foreach (Component c in target.GetComponents<Component>())
 		{
 			FieldInfo field = c.GetType().GetField(member, flags);
 			if (field != null && args.Length == 1)
@@ -168,11 +168,6 @@ public static class Host
 			}
 		}
 		Console.WriteLine("[host] no member " + words[0]);
-	}
-
-	static Component[] GetComponentsOfObject(this GameObject target)
-	{
-		return target.transform.GetComponentsInChildren<Component>().Where(c => c.gameObject == target).ToArray();
 	}
 
 	static object Convert(string text, Type type)

@@ -125,6 +125,15 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponents<T>()
+		{
+			List<T> found = new List<T>();
+			foreach (Component c in components)
+				if (c is T)
+					found.Add((T)(object)c);
+			return found.ToArray();
+		}
+
 		/// <summary>
 		/// The first active object with this name.
 		/// </summary>
