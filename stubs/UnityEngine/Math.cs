@@ -62,11 +62,6 @@ namespace UnityEngine
 			float cos = Mathf.Clamp((from.x * to.x + from.y * to.y + from.z * to.z) / lengths, -1f, 1f);
 			return (float)(Math.Acos(cos) * 180.0 / Math.PI);
 		}
-
-		public override string ToString()
-		{
-			return FormattableString.Invariant($"({x:0.00}, {y:0.00}, {z:0.00})");
-		}
 	}
 
 	public struct Quaternion
