@@ -135,7 +135,7 @@ public static class Host
 	static void Click(string[] words)
 	{
 		int dot = words[0].LastIndexOf('.');
-		GameObject target = dot > 0 ? GameObject.Find(words[0].Substring(0, dot)) : null;
+		GameObject target = dot > 0 ? Find(words[0].Substring(0, dot)) : null;
 		if (target == null)
 		{
 			Console.WriteLine("[host] unknown command " + words[0]);
@@ -170,10 +170,18 @@ public static class Host
 		Console.WriteLine("[host] no member " + words[0]);
 	}
 
+	/// <summary>
+	/// The scene object with this name, active or not, as a button's reference to its target is.
+	/// </summary>
+	static GameObject Find(string name)
+	{
+		return Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(go => go.name == name);
+	}
+
 	static object Convert(string text, Type type)
 	{
 		if (typeof(Component).IsAssignableFrom(type))
-			return typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(type).Invoke(GameObject.Find(text), null);
+			return typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(type).Invoke(Find(text), null);
 		if (type.IsEnum)
 			return Enum.Parse(type, text);
 		return System.Convert.ChangeType(text, type, invariant);

@@ -161,7 +161,10 @@ public static class Scene
 		}
 		Make("DarkBackground", menus.gameObject, true).AddComponent<Image>().gameObject.SetActive(false);
 		GameObject tutorial = Make("TutorialManager", Make("Tutorial", menus.gameObject, true), true);
-		tutorial.AddComponent<Animator>();
+		// The controller's third state, reached by the second Next, hides the tutorial.
+		Animator animator = tutorial.AddComponent<Animator>();
+		animator.lastState = 2;
+		animator.hides = tutorial.transform.parent.gameObject;
 		tutorial.AddComponent<TutorialManager>().swapEffect = Effect("TutorialSwap");
 		Label("TutorialText", tutorial, "Tap between two strands to swap them");
 
@@ -192,18 +195,18 @@ public static class Scene
 		Label("Version", menu[3], "Version 20").gameObject.AddComponent<Version>().version = "20";
 		Label("AdHelpText", menu[7], "Watch a video to continue?");
 
-		// 28 cards 100 UI units apart, then Random.
+		// 28 cards 100 UI units apart, then Random. The cards are made before ThemesManager, so their
+		// Start marks the unlocked themes before its Start restores the saved choice.
 		GameObject list = Make("ThemesList", menu[6], true);
 		Scroll scroll = list.AddComponent<Scroll>();
 		scroll.maxSlide = 2800f;
 		scroll.getInCurve = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0));
-		GameObject manager = Make("ThemesManager", list, true);
-		manager.AddComponent<ThemesManager>();
+		GameObject[] cards = new GameObject[ThemeCount + 1];
 		PlayEffect denied = Effect("Denied"), unlocked = Effect("Unlock"), click = Effect("Click");
 		for (int i = 0; i <= ThemeCount; i++)
 		{
 			int t = i < ThemeCount ? i : -1;
-			GameObject card = Make(t < 0 ? "Random" : t.ToString(), manager, true);
+			GameObject card = cards[i] = Make(t < 0 ? "Random" : t.ToString(), list, true);
 			card.transform.localPosition = new Vector3(0, -100 * i, 0);
 			if (t >= 0)
 			{
@@ -214,13 +217,18 @@ public static class Scene
 				for (int k = 0; k < 5; k++)
 					Make("c_" + k, card, true).AddComponent<Image>();
 			}
-			Make("Unlocked", card, true).AddComponent<Image>();
+			// Only the selected card's mark is opaque.
+			Make("Unlocked", card, true).AddComponent<Image>().color = Utility.whiteTransp;
 			Theme theme = card.AddComponent<Theme>();
 			theme.themeNum = t;
 			theme.denied = denied;
 			theme.unlockedEffect = unlocked;
 			theme.buttonClick = click;
 		}
+		GameObject manager = Make("ThemesManager", list, true);
+		manager.AddComponent<ThemesManager>();
+		foreach (GameObject card in cards)
+			card.transform.parent = manager.transform;
 
 		GameObject update = Make("UpdateManager", canvas, true);
 		update.AddComponent<UpdateManager>();

@@ -127,34 +127,52 @@ public class GameManager : MonoBehaviour
 		if (!roundCounted)
 			numPlayedGames++;
 		roundCounted = true;
-
-		PlayerPrefs.SetFloat("BestTime", bestTime);
-		PlayerPrefs.SetFloat("BestOffset", bestOffset);
-		PlayerPrefs.SetFloat("TotalPlayTime", totalPlayTime);
-		PlayerPrefs.SetFloat("TotalKnots", numUntiedKnots);
-		PlayerPrefs.SetInt("TotalGames", numPlayedGames);
-		PlayerPrefs.Save();
+		SaveStats();
 
 		UnityAnalyticsIntegration.instance.EndGame(globalTime, (int)knots);
 		EndAnimation.instance.StartShake(Mathf.Min(WeaveManager.instance.lowerBendedNodeColumn, 3));
 	}
 
 	/// <summary>
-	/// Plays an unpaid rewarded video, rolls the board back and lets the round run on.
+	/// Stores the bests and the totals.
+	/// </summary>
+	public void SaveStats()
+	{
+		PlayerPrefs.SetFloat("BestTime", bestTime);
+		PlayerPrefs.SetFloat("BestOffset", bestOffset);
+		PlayerPrefs.SetFloat("TotalPlayTime", totalPlayTime);
+		PlayerPrefs.SetFloat("TotalKnots", numUntiedKnots);
+		PlayerPrefs.SetInt("TotalGames", numPlayedGames);
+		PlayerPrefs.Save();
+	}
+
+	/// <summary>
+	/// Plays an unpaid rewarded video, rolls the board back and lets the round run on once the video
+	/// is closed.
 	/// </summary>
 	public void Continue()
 	{
 		AdvertisingManager.instance.ShowRewardedAd(false);
 		WeaveManager.instance.ResetAdCount();
 		inGame = true;
+		Mover.instance.Continue(Mover.offset - continueRollback);
 		StartCoroutine(ContinueAnim());
 	}
 
 	IEnumerator ContinueAnim()
 	{
-		Mover.instance.Continue(Mover.offset - continueRollback);
 		// The knot stays lost until the board has rolled back.
 		yield return new WaitForSeconds(1f);
+		// While the video plays the board stays there, takes no taps and the round's time doesn't
+		// count. The roll-back, started first, has set the board moving when this stops it.
+		while (AdvertisingManager.instance.IsShowing())
+		{
+			Mover.Stop();
+			inGame = allowInteraction = false;
+			yield return null;
+		}
+		inGame = allowInteraction = true;
+		Mover.Play();
 		WeaveManager.instance.Continue();
 	}
 

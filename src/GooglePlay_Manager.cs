@@ -23,7 +23,12 @@ public class GooglePlay_Manager : MonoBehaviour
 				PlayGamesPlatform.Instance.OpenAndRead(saveName, data =>
 				{
 					if (data != null)
+					{
 						ProfileManager.SetProfileString(System.Text.Encoding.UTF8.GetString(data));
+						// What was merged is stored as the game stores it, so the next launch keeps it.
+						PlayerPrefs.SetInt("CashValue", CashManager.cashValue);
+						GameManager.instance.SaveStats();
+					}
 				});
 		});
 	}

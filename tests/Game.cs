@@ -120,14 +120,15 @@ public sealed class Game : IDisposable
 	}
 
 	/// <summary>
-	/// A new install's data folder holding only the cloud save of a launch that bought theme 1.
+	/// A new install's data folder holding only the cloud save of a launch with a best time of 77.5
+	/// that bought theme 1.
 	/// </summary>
 	public static string InstallWithCloudSave()
 	{
 		string cloud;
 		using (Game game = new Game())
 		{
-			game.Do("wait 1", "GameManager.userTest true", "key P", "press 1");
+			game.Do("wait 1", "GameManager.bestTime 77.5", "GameManager.userTest true", "key P", "press 1");
 			cloud = Path.Combine(game.folder, "cloud", "profile");
 		}
 		string folder = Directory.CreateTempSubdirectory("game").FullName;

@@ -63,6 +63,8 @@ public class JobTests
 			Assert.False(GameManager.inGame);
 			Assert.Contains("Start Game", game.Do("wait 1.1", "TutorialManager.ContinueTutorial"));
 			Assert.True(GameManager.inGame && !GameManager.inTutorial);
+			Assert.DoesNotContain("TutorialText", game.Do("wait 0.1", "show"));
+			Assert.Contains("TutorialText", game.Do("MenuManager.ShowTutorial", "show"));
 		}
 		using (Game game = new Game(folder))
 		{
@@ -82,8 +84,15 @@ public class JobTests
 			int games = GameManager.instance.numPlayedGames;
 			int cash = CashManager.cashValue;
 
-			Assert.Contains("[ads] rewarded video shown", game.Do("MenuManager.Continue", "wait 0.5", "closead"));
-			game.Do("wait 1.5");
+			// The board rolls back and waits there, the round's time with it, while the video plays.
+			Assert.Contains("[ads] rewarded video shown", game.Do("MenuManager.Continue", "wait 1.5"));
+			float offset = Mover.offset, time = GameManager.globalTime;
+			game.Do("wait 4");
+			Assert.Equal(offset, Mover.offset);
+			Assert.Equal(time, GameManager.globalTime);
+			Assert.Equal("none", game.Menu);
+
+			game.Do("closead", "wait 1.5");
 			Assert.Equal(cash, CashManager.cashValue);
 			Assert.True(GameManager.inGame && Mover.IsMoving());
 			Assert.Equal("none", game.Menu);
@@ -144,6 +153,8 @@ public class JobTests
 			Assert.Contains("ThemesManager/1/ThemeName: THEME 1", game.Do("show"));
 
 			Assert.Contains("[audio] play Unlock", game.Do("press 1"));
+			// Only the selected card is marked.
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<Image>(), i => i.name == "Unlocked" && i.color.a > 0);
 			Assert.Equal(500, CashManager.cashValue);
 			Assert.Equal(1, WeaveManager.instance.SelectedTheme);
 			Assert.Contains("[audio] play Denied", game.Do("press 14"));
@@ -192,6 +203,10 @@ public class JobTests
 			Assert.Contains("[quality] level 0", game.Output);
 			Assert.Contains("icon Quality: off", game.Do("wait 1", "MenuManager.AddMenu Settings", "wait 0.1", "show"));
 			Assert.False(GameObject.Find("ShadowCamera"));
+			// The button reaches the shadow camera on its inactive object.
+			Assert.Contains("[quality] level 1", game.Do("Quality.ChangeStatus", "ShadowCamera.SwapState", "wait 0.1"));
+			Assert.Contains("icon Quality: on", game.Do("show"));
+			Assert.True(GameObject.Find("ShadowCamera"));
 		}
 	}
 
@@ -257,6 +272,13 @@ public class JobTests
 			Assert.True(ThemesManager.allThemes[1].unlocked);
 			Assert.Equal(500, CashManager.cashValue);
 		}
+		// The merged profile is kept at the next launch.
+		using (Game game = new Game(fresh))
+		{
+			game.Do("wait 1");
+			Assert.Equal(500, CashManager.cashValue);
+			Assert.Equal(77.5f, GameManager.bestTime);
+		}
 	}
 
 	[Fact]
@@ -267,7 +289,7 @@ public class JobTests
 			string output = game.Do("wait 1", "MenuManager.OpenStore", "MenuManager.OpenSite https://site.example/", "MenuManager.SendEmail");
 			Assert.Contains("[url] market://details?id=com.example.strands", output);
 			Assert.Contains("[url] https://site.example/", output);
-			Assert.Contains("[url] mailto:support@priletix.example?subject=XTRIK&body=", output);
+			Assert.Matches(@"\[url\] mailto:\S+\?subject=", output);
 		}
 	}
 

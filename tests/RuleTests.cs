@@ -121,19 +121,28 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void ARandomThemeNeverRepeatsTheLastWhileAnotherIsUnlocked()
+	public void ARandomThemeNeverRepeatsTheLastWhileAnotherIsUnlockedAndIsDrawnAgainAtLaunch()
 	{
+		string folder;
 		using (Game game = new Game())
 		{
+			folder = game.folder;
 			game.Do("wait 1", "press Random");
 			Assert.Equal(0, WeaveManager.instance.SelectedTheme);
-			game.Do("GameManager.userTest true", "key P", "press 1", "press Random");
+			game.Do("GameManager.userTest true", "key P", "press 1", "key P", "press 2", "press Random");
 			for (int round = 0; round < 4; round++)
 			{
 				int last = WeaveManager.instance.SelectedTheme;
 				game.Do("MenuManager.Reset 0", "wait 0.1");
 				Assert.NotEqual(last, WeaveManager.instance.SelectedTheme);
 			}
+		}
+		// Without a cloud copy the launch's draw knows the unlocks only from the cards.
+		Directory.Delete(Path.Combine(folder, "cloud"), true);
+		using (Game game = new Game(folder, 3))
+		{
+			game.Do("wait 0.1");
+			Assert.Contains(WeaveManager.instance.SelectedTheme, new[] { 1, 2 });
 		}
 	}
 
@@ -192,7 +201,11 @@ public class RuleTests
 			float offset = Mover.offset;
 			Assert.Contains("menus: \n", game.Do("wait 1", "key Escape", "show"));
 			Assert.Equal(offset, Mover.offset);
-			Assert.Contains("menus: Pause\n", game.Do("wait 0.5", "pause", "resume", "wait 0.1", "show"));
+			// No time passes in the background.
+			game.Do("wait 0.5");
+			offset = Mover.offset;
+			Assert.Contains("menus: Pause\n", game.Do("pause", "wait 3", "resume", "wait 0.1", "show"));
+			Assert.Equal(offset, Mover.offset);
 
 			game.Do("MenuManager.ShowScore", "key Escape");
 			Assert.Equal("MainMenu", game.Menu);

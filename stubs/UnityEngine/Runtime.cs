@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
 using System.Threading.Tasks;
@@ -158,20 +159,28 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Each state lasts 1 s; a trigger moves to the next state.
+	/// Each state lasts 1 s; a trigger moves to the next state, and enabling starts again from the
+	/// first. What the controller's last state does is set by the scene: reaching state lastState
+	/// deactivates the object hides.
 	/// </summary>
 	public class Animator : Behaviour
 	{
+		public int lastState;
+		public GameObject hides;
 		float stateStart;
+		int state;
 
 		void OnEnable()
 		{
 			stateStart = Time.time;
+			state = 0;
 		}
 
 		public void SetTrigger(string name)
 		{
 			stateStart = Time.time;
+			if (++state == lastState)
+				hides.SetActive(false);
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -338,6 +347,14 @@ namespace UnityEngine
 			Object asset;
 			assets.TryGetValue(path, out asset);
 			return asset;
+		}
+
+		/// <summary>
+		/// The scene's objects and components of type T, active or not.
+		/// </summary>
+		public static T[] FindObjectsOfTypeAll<T>() where T : Object
+		{
+			return Player.Objects().Concat<Object>(Player.Components()).OfType<T>().ToArray();
 		}
 	}
 
