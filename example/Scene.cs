@@ -80,7 +80,7 @@ public static class Scene
 
 		// CheckVersion comes before UpdateManager, whose Start reads what CheckVersion's Start loads.
 		Make("CheckVersion").AddComponent<CheckVersion>();
-		Make("GameManager").AddComponent<GameManager>();
+		Make("GameManager").AddComponent<GameManager>().enableRewardedVideo = true;
 		Make("ProfileManager").AddComponent<ProfileManager>();
 		Make("UnityAnalyticsIntegration").AddComponent<UnityAnalyticsIntegration>();
 		Make("GooglePlay_Manager").AddComponent<GooglePlay_Manager>();

@@ -78,6 +78,8 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public void Reset(bool demo)
 	{
+		// A continue not yet under way is called off.
+		StopAllCoroutines();
 		demoMode = demo;
 		inGame = false;
 		globalTime = 0f;

@@ -105,9 +105,10 @@ public class MenuManager : MonoBehaviour {
 
 	void OnApplicationPause(bool status)
 	{
-		// A false status means the app is resuming, so a game in progress comes back paused.
+		// A false status means the app is resuming, so a game in progress comes back paused; one
+		// already paused stays so.
 		if (!status)
-			if (inGame)
+			if (inGame && !InPause)
 				AddMenu(pause);
 	}
 

@@ -51,6 +51,9 @@ public class Mover : MonoBehaviour
 
 	public static void Reset()
 	{
+		// A continue still rolling back is called off with its blend.
+		instance.StopAllCoroutines();
+		instance.setOffset.Reset();
 		transform.position = startPosition;
 		activated = false;
 		offset = 0f;
@@ -85,6 +88,7 @@ public class Mover : MonoBehaviour
 	}
 	public static void Stop()
 	{
+		instance.StopAllCoroutines();
 		activated = false;
 	}
 	public static void Play()

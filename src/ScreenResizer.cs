@@ -25,6 +25,7 @@ public class ScreenResizer : MonoBehaviour
 	{
 		if (scaler)
 			scaler.scaleFactor = Screen.height / (float)baseDim;
+		screenFactor = baseDim / (float)Screen.height;
 		
 		if (Application.isEditor || startResizer)
 		{

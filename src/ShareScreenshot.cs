@@ -53,6 +53,7 @@ public class ShareScreenshot : MonoBehaviour
                 screenTexture.ReadPixels(new Rect(0, Screen.height - Screen.height * (screenPerc + offset), Screen.width, Screen.height * screenPerc), 0, 0);
                 screenTexture.Apply();
                 byte[] dataToSave = screenTexture.EncodeToJPG();
+                Destroy(screenTexture);
                 destination = System.IO.Path.Combine(Application.persistentDataPath, "toShare.jpg");
                 System.IO.File.WriteAllBytes(destination, dataToSave);
             }

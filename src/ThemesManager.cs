@@ -62,7 +62,7 @@ public class ThemesManager : MonoBehaviour
     {
         for (int i = 0; i < allThemes.Length; i++)
         {
-            if (!allThemes[i].unlocked && allThemes[i].price < CashManager.cashValue && allThemes[i].name != "Random")
+            if (!allThemes[i].unlocked && allThemes[i].price <= CashManager.cashValue && allThemes[i].name != "Random")
             {
                 return true;
             }

@@ -308,7 +308,7 @@ public class WeaveManager : MonoBehaviour
 
         // A continue offer needs a ready rewarded ad, over 10 seconds of play and a random draw
         // that becomes more likely as continueTimes drops; after an offer it goes back to 4.
-        bool showContinue = !GameManager.instance.enableRewardedVideo && GameManager.globalTime > 10f && AdvertisingManager.instance.IsRewardedReady(true) && UnityEngine.Random.Range(0,continueTimes) == 0;
+        bool showContinue = GameManager.instance.enableRewardedVideo && GameManager.globalTime > 10f && AdvertisingManager.instance.IsRewardedReady(true) && UnityEngine.Random.Range(0,continueTimes) == 0;
 
         continueTimes--;
         continueTimes = Mathf.Max(0, continueTimes);

@@ -206,6 +206,8 @@ public class RuleTests
 			offset = Mover.offset;
 			Assert.Contains("menus: Pause\n", game.Do("pause", "wait 3", "resume", "wait 0.1", "show"));
 			Assert.Equal(offset, Mover.offset);
+			// A round already paused stays paused across the background.
+			Assert.Contains("menus: Pause\n", game.Do("pause", "resume", "wait 0.1", "show"));
 
 			game.Do("MenuManager.ShowScore", "key Escape");
 			Assert.Equal("MainMenu", game.Menu);

@@ -217,6 +217,11 @@ namespace UnityEngine
 			Player.StopCoroutine(routine);
 		}
 
+		public void StopAllCoroutines()
+		{
+			Player.StopCoroutines(this);
+		}
+
 		public static void print(object message)
 		{
 			Debug.Log(message);
