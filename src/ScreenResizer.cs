@@ -15,23 +15,23 @@ public class ScreenResizer : MonoBehaviour
 		instance = this;
 		scaler = GetComponent<CanvasScaler>();
 		if (scaler)
-			scaler.scaleFactor = Screen.height / (float)baseDim;
+			scaler.scaleFactor = Screen.height / baseDim;
 
 		// Inverse factor turning pixel drags into UI units; Scroll relies on it.
-		screenFactor = baseDim / (float)Screen.height;
+		screenFactor = baseDim / Screen.height;
 	}
 
 	void Update()
 	{
 		if (scaler)
-			scaler.scaleFactor = Screen.height / (float)baseDim;
-		screenFactor = baseDim / (float)Screen.height;
+			scaler.scaleFactor = Screen.height / baseDim;
+		screenFactor = baseDim / Screen.height;
 		
 		if (Application.isEditor || startResizer)
 		{
 			startResizer = false;
 			if (scaler)
-				scaler.scaleFactor = Screen.height / (float)baseDim;
+				scaler.scaleFactor = Screen.height / baseDim;
 		}
 	}
 }

@@ -23,7 +23,7 @@ public class Scroll : MonoBehaviour
 		else
 			axisAdder = TouchMouse.Axis.y;
 		// alpha is the scroll position in 0..1 of maxSlide.
-		alpha += axisAdder * ScreenResizer.screenFactor / (float)maxSlide;
+		alpha += axisAdder * ScreenResizer.screenFactor / maxSlide;
 		alpha = Mathf.Clamp(alpha, 0f, 1f);
 		// The entry curve adds a downward offset scaled by 400 that plays each time the view is
 		// enabled.
