@@ -100,7 +100,7 @@ public class MenuManager : MonoBehaviour {
 		darkBackground.SetActive(true);
 		yield return new WaitForSeconds(0.3f);
 		Destroy(GooglePlay_Manager.instance);
-		AsyncOperation loadLevel = Application.LoadLevelAsync("Exit");
+		Application.LoadLevelAsync("Exit");
 	}
 
 	void OnApplicationPause(bool status)

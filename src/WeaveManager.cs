@@ -571,7 +571,6 @@ public class WeaveManager : MonoBehaviour
         {
             float bottomY = 17;
 
-            Vector3 temp = bottomRow[i].segmentInstance.position;
             bottomRow[i].segmentInstance.position = bottomRow[i].sphereInstance.position - Vector3.up * (bottomY - 3.5f);
 
             bottomRow[i].segmentInstance.localScale = new Vector3(1, bottomY, 1);
